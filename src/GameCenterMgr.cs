@@ -249,7 +249,7 @@ public class GameCenterMgr : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         //データの読み込みが完全に成功したときに実行
-        if (RankingApi._oneShotGame.Count != 0 && RankingApi._dogeGame.Count != 0 && RankingApi._highSpeedGame.Count != 0)
+        if (RankingApi._oneShotGame.Count != 0 && RankingApi._dogeGame.Count != 0)
         {
             //各ランキングの1位の名前だけを取る
             _topRankInfo.Top1AddName(RankingApi._oneShotGame[0]._name);

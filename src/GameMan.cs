@@ -1,14 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using GoogleMobileAds.Api;
-using Welbelix;
-using GoogleMobileAds;
-using GoogleMobileAds.Common;
 using UnityEngine.SceneManagement;
 using UserDatas;
 using RankingAPI;
-using TMPro;
-using EnhancedTwitter;
 //
 // ゲームマネージャ
 //

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UserDatas;
-using TMPro;
 using RankingAPI;
 using SocialConnector;
 using System.IO;

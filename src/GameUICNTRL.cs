@@ -49,7 +49,7 @@ public class GameUICNTRL : MonoBehaviour {
 		if (UserData.GameItem.Count != 0) {
 
 			switch (SystemMan.gameID) {
-			case (int)Game.ONESHOTSTG:
+			case (int)GAMEMODE.ONSHOTSGAME:
 				if (UserData.GameItem [2].UseFlg) {
 					_useBulletImg.SetActive (true);
 
@@ -74,10 +74,10 @@ public class GameUICNTRL : MonoBehaviour {
 
 				_audio.PlayOneShot (_se);
 				switch(SystemMan.gameID){
-				case (int)Game.ONESHOTSTG:
+				case (int)GAMEMODE.ONSHOTSGAME:
 					_gameMessage.text = TextLanguage.ONESHOTSTGMISSION;
 					break;
-				case (int)Game.AVOIDSTG:
+				case (int)GAMEMODE.DOGEGAME:
 					_gameMessage.text = TextLanguage.AVOIDSTGMISSION;
 					break;
 				}

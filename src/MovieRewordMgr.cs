@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.EventSystems;
 
 // AdfurikunMovieRewardのSample
 public class MovieRewordMgr : MonoBehaviour

@@ -35,9 +35,7 @@ public class RankingManager : MonoBehaviour
     public Button enterButton;
     void Start()
     {
-        // Times are truncated to whole seconds for comparison, so 12.2 and 12.7 count as equal and
-        // their order may not be kept.
-        Array.Sort(rankList, (a, b) => (int)a.Time - (int)b.Time);
+        Array.Sort(rankList, (a, b) => a.Time.CompareTo(b.Time));
         for (int i = 0; i < rankList.Length; i++)
         {
             top5RankText[i].text = (i + 1) + "  " + rankList[i].Name + "  " + rankList[i].Score + "  " +

@@ -95,7 +95,7 @@ public class RankingMgr : MonoBehaviour
 
     public void CreateRankinBox()
     {
-        if (_rankingGameKind == GAMEMODE.SHOOTINGGAME)
+        if (_rankingGameKind == GAMEMODE.ONSHOTSGAME)
         {
             for (int i = 0; i < RankingAPI.RankingApi._oneShotGame.Count; i++)
             {
@@ -174,7 +174,7 @@ public class RankingMgr : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         bool flg = false;
-        if (_rankingGameKind == GAMEMODE.SHOOTINGGAME)
+        if (_rankingGameKind == GAMEMODE.ONSHOTSGAME)
         {
             // 自分でプレイした時だけ
             if (EncryptedPlayerPrefs.LoadInt(GameCenterMgr._userData.ONSHOTGAMESCORE) != 0)
@@ -191,7 +191,7 @@ public class RankingMgr : MonoBehaviour
                 }
             }
 
-            Debug.Log("MyRank:" + UserDatas.UserData.MyRank[(int)GAMEMODE.SHOOTINGGAME]);
+            Debug.Log("MyRank:" + UserDatas.UserData.MyRank[(int)GAMEMODE.ONSHOTSGAME]);
 
             // ミスの場合は、スコアなしを表示
             if (EncryptedPlayerPrefs.LoadInt(GameCenterMgr._userData.ONSHOTGAMESCORE) == 0)
@@ -288,7 +288,7 @@ public class RankingMgr : MonoBehaviour
     // ランキングリスト削除
     public void DeleteList()
     {
-        if (_rankingGameKind == GAMEMODE.SHOOTINGGAME)
+        if (_rankingGameKind == GAMEMODE.ONSHOTSGAME)
         {
             for (int i = 0; i < RankingAPI.RankingApi._oneShotGame.Count; i++)
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
-using UnityEngine.Purchasing.Extension;
 
 public class StoreManager : MonoBehaviour , IStoreListener
 {

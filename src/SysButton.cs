@@ -40,7 +40,7 @@ public class SysButton : MonoBehaviour
                 case Enums.BUTTONID.SHOT:
                 case Enums.BUTTONID.INVINCIVLE:
                 case Enums.BUTTONID.HYPERBOM:
-                    if ((StageButtonType)systemMan.gameMan.GetButtonStyle(id) == StageButtonType.NOUSE)
+                    if (systemMan.gameMan.GetButtonStyle(id) == Enums.BUTTON.NON)
                     {
                         this.gameObject.SetActive(false);
                     }

@@ -27,7 +27,7 @@ public class SysButtonEx : MonoBehaviour {
 	void Update () {
 		if (!_changeStr && systemMan.gameMan){
 			if ((int)id >= systemMan.gameMan.buttonParam.Length
-				|| systemMan.gameMan.buttonParam[(int)id].typ == Enums.GAMEBUTTONTYPE.NONE) {
+				|| systemMan.gameMan.buttonParam[(int)id].typ == Enums.GAMEBUTTONTYPE.NON) {
 				this.gameObject.SetActive (false);
 				return;
 			}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NCMB;
-using NCMB.ExceptionCode;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -334,14 +333,13 @@ namespace RankingAPI
 
             switch (rankinggamekind)
             {
-                case GAMEMODE.ONESHOT:
+                case GAMEMODE.ONSHOTSGAME:
 
                     // クエリの作成
                     NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject>(_userData.ONSHOTGAMESCORE);
                     query.OrderByDescending("ID"); //IDの降順
-                    query.WhereGreaterThan("ID", _userData.ID); // ID以上のスコアを返す
-
                     int myOneShotScore = EncryptedPlayerPrefs.LoadInt(_userData.ONSHOTGAMESCORE, 0);
+                    query.WhereGreaterThanOrEqualTo("Score", myOneShotScore); // 自分のスコア以上のスコアを返す
 
                     query.CountAsync((int count, NCMBException e) =>
                     {
@@ -382,9 +380,8 @@ namespace RankingAPI
                     // クエリの作成
                     NCMBQuery<NCMBObject> query2 = new NCMBQuery<NCMBObject>(_userData.DOGEGAMESCORE);
                     query2.OrderByDescending("ID"); //IDの降順
-                    query2.WhereGreaterThan("ID", _userData.ID); // ID以上のスコアを返す
-
                     float myDogeScore = EncryptedPlayerPrefs.LoadFloat(_userData.DOGEGAMESCORE, 0f);
+                    query2.WhereGreaterThanOrEqualTo("Time", myDogeScore); // 自分のタイム以上のタイムを返す
 
                     query2.CountAsync((int count, NCMBException e) =>
                     {
@@ -425,9 +422,8 @@ namespace RankingAPI
                     // クエリの作成
                     NCMBQuery<NCMBObject> query3 = new NCMBQuery<NCMBObject>(_userData.HIGHSPEEDGAMESCORE);
                     query3.OrderByDescending("Distance"); //降順
-                    query3.WhereGreaterThan("Distance", _userData.ID); // ID以上のスコアを返す
-
                     float MyHiSpeedScore = EncryptedPlayerPrefs.LoadFloat(_userData.HIGHSPEEDGAMESCORE, 0f);
+                    query3.WhereGreaterThanOrEqualTo("Distance", MyHiSpeedScore); // 自分の距離以上の距離を返す
 
                     query3.CountAsync((int count, NCMBException e) =>
                     {
