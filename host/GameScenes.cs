@@ -79,7 +79,10 @@ public static class GameScenes
         Kit.Button("Back", shop, itemShop.OnCloseItemShop, "Back");
         Kit.Button("Items", title, itemShop.OnOpenItemShop, "Items");
         Kit.Obj("UseItems", title, typeof(UseItemIcons));
-        itemShop._startbuttonText = SysButton("START", title, Enums.BUTTONID.START).GetComponentInChildren<Text>();
+        // START はショップの内容（使ったコイン）を確定してから始める
+        var start = SysButton("START", title, Enums.BUTTONID.START);
+        start.onClick.AddListener(itemShop.OnClose_and_Init_ItemShop);
+        itemShop._startbuttonText = start.GetComponentInChildren<Text>();
         SysButton("EXIT", title, Enums.BUTTONID.EXIT);
 
         // ゲーム中: スコア（またはタイム）とその見出し、残機、ボム、ボタン、アイテムボタン４つ、ミッション表示、ロゴ

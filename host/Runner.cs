@@ -34,7 +34,7 @@ public class Runner
         switch (w[0])
         {
             case "click":
-                Click(w[1]);
+                Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1);
                 break;
             case "tap":
                 Drag(F(w[1]), F(w[2]), F(w[1]), F(w[2]), 0);
@@ -96,9 +96,9 @@ public class Runner
         Frame();
     }
 
-    void Click(string path)
+    void Click(string path, int nth)
     {
-        var button = Find<Button>(path);
+        var button = Find<Button>(path, nth);
         if (button == null)
         {
             return;
@@ -121,13 +121,13 @@ public class Runner
         Frame();
     }
 
-    // パスの末尾が一致する、表示中のコンポーネント
-    T Find<T>(string path) where T : Component
+    // パスの末尾が一致する、表示中の nth 番目のコンポーネント
+    T Find<T>(string path, int nth = 1) where T : Component
     {
         foreach (var go in Engine.Objects)
         {
             string p = Engine.PathOf(go);
-            if (go.activeInHierarchy && (p == path || p.EndsWith("/" + path)) && go.GetComponent<T>() != null)
+            if (go.activeInHierarchy && (p == path || p.EndsWith("/" + path)) && go.GetComponent<T>() != null && --nth == 0)
             {
                 return go.GetComponent<T>();
             }

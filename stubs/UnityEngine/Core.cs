@@ -492,21 +492,24 @@ namespace UnityEngine
             {
                 return;
             }
-            Vector3 pos = position, scale = lossyScale;
-            Quaternion rot = rotation;
+            Vector3 pos = m_LocalPosition, scale = m_LocalScale;
+            Quaternion rot = m_LocalRotation;
+            if (worldPositionStays)
+            {
+                Vector3 world = lossyScale, ps = p == null ? Vector3.one : p.lossyScale;
+                pos = p == null ? position : p.InverseTransformPoint(position);
+                rot = p == null ? rotation : Quaternion.Inverse(p.rotation) * rotation;
+                scale = new Vector3(Div(world.x, ps.x), Div(world.y, ps.y), Div(world.z, ps.z));
+            }
             Engine.ChangeHierarchy(gameObject, () =>
             {
                 m_Parent?.m_Children.Remove(this);
                 m_Parent = p;
                 p?.m_Children.Add(this);
+                m_LocalPosition = pos;
+                m_LocalRotation = rot;
+                m_LocalScale = scale;
             });
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-                m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-            }
         }
 
         public int childCount
@@ -617,31 +620,21 @@ namespace UnityEngine
             return rotation * d;
         }
 
+        /// Moves along the object's own axes (Unity's default, Space.Self).
         public void Translate(Vector3 translation)
         {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+            position += TransformDirection(translation);
         }
 
         public void Translate(float x, float y, float z)
         {
-            Translate(new Vector3(x, y, z), Space.Self);
+            Translate(new Vector3(x, y, z));
         }
 
         static float Div(float a, float b)
         {
             return Math.Abs(b) < 1e-12f ? 0f : a / b;
         }
-    }
-
-    public enum Space
-    {
-        World,
-        Self
     }
 
     public sealed class RectTransform : Transform
