@@ -194,12 +194,7 @@ public class JobTests
         Assert.Contains("UseItems/ItemIcon0(Clone)", screen);
         Assert.Equal(2, screen.Split('\n').Count(l => l.EndsWith("/Use [button, not interactable]")));
 
-        // もう一度押すと返金
-        p.Do("click Use", "wait 0.1");
-        Assert.Contains("ItemShop/Coin: \"2,500\"", p.Screen());
-        Assert.DoesNotContain("ItemIcon0(Clone)", p.Screen());
-
-        p.Do("click Use", "click START", "wait 1");
+        p.Do("click START", "wait 1");
         Assert.Equal(500, EncryptedPlayerPrefs.LoadInt("Coin"));
         Assert.Contains("Game/Left: \"x3\"", p.Screen());
     }

@@ -147,16 +147,6 @@ namespace UnityEngine.Purchasing
                 get { return _products; }
             }
 
-            public void InitiatePurchase(string productId)
-            {
-                Product product = _products.WithID(productId);
-                if (product == null)
-                {
-                    product = new Product(new ProductDefinition(productId, ProductType.Consumable), new ProductMetadata("-", productId), false);
-                }
-                InitiatePurchase(product);
-            }
-
             public void InitiatePurchase(Product product)
             {
                 if (product == null)
