@@ -116,14 +116,11 @@ namespace UnityEngine
             time += Time.deltaTime;
 
             RunStarts();
-            while (fixedTime + Time.fixedDeltaTime <= time + 1e-7)
-            {
-                fixedTime += Time.fixedDeltaTime;
-                inFixedUpdate = true;
-                Call("FixedUpdate");
-                inFixedUpdate = false;
-                Physics.Step(LiveComponents<Collider>(), ref contacts);
-            }
+            fixedTime += Time.fixedDeltaTime;
+            inFixedUpdate = true;
+            Call("FixedUpdate");
+            inFixedUpdate = false;
+            Physics.Step(LiveComponents<Collider>(), ref contacts);
             RunLater();
             Call("Update");
             RunCoroutines();
