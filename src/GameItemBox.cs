@@ -45,7 +45,7 @@ public class GameItemBox : MonoBehaviour
         if (UserData.Coin < UserData.GameItem[_selectnum].Price)
         {
             //コインのストックが値段を上回った時に何もしないように設定
-            if(_stacCoin > UserData.GameItem[_selectnum].Price)
+            if(_stacCoin >= UserData.GameItem[_selectnum].Price)
             {
 
                 //フラグがオフでない場合にボタンとテキストの処理を実行
@@ -65,7 +65,7 @@ public class GameItemBox : MonoBehaviour
             if (UserData.GameItem[_selectnum].UseFlg == false)
             {
                 //コインのストックが値段を下回った時に何もしないように設定
-                if (_stacCoin > UserData.GameItem[_selectnum].Price)
+                if (_stacCoin >= UserData.GameItem[_selectnum].Price)
                 {
                     _useButton.interactable = true;
                     _priceText.text = _price.ToString();

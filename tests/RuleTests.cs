@@ -168,6 +168,13 @@ public class RuleTests : IDisposable
         // START で残りのコインを保存する
         p.Do("click Use 2", "click START", "wait 0.1");
         Assert.Equal(700, EncryptedPlayerPrefs.LoadInt("Coin"));
+
+        // 値段ちょうどのコインで開いても、ほかのアイテムに使えば使えなくなる
+        Coins(p, 2000, 0).Start("GamePlay");
+        p.Do("wait 0.1", "click Use 2", "click Use 3", "wait 0.1", "click Use 1");
+        Assert.Equal(200, UserData.Coin);
+        Assert.Equal(new[] { false, true, true }, Uses().Select(b => b.interactable));
+        Assert.StartsWith("NotCoin", Find<Text>("ItemBox(Clone)/Price").text);
     }
 
     //*******************************************
