@@ -136,22 +136,32 @@ public class Runner
         return null;
     }
 
-    // 画面の内容を表示する
+    // 画面の内容を表示する（描画は無いので、カメラと描かれる物は位置で示す）
     public void Show()
     {
+        var camera = Camera.main;
+        if (camera != null)
+        {
+            Engine.Log(Engine.PathOf(camera.gameObject) + " [camera]: " + camera.transform.position);
+        }
         foreach (var go in Engine.Objects.Where(o => o.transform.parent == null).ToList())
         {
-            Show(go);
+            Show(go, false);
         }
     }
 
-    void Show(GameObject go)
+    void Show(GameObject go, bool ui)
     {
         if (!go.activeInHierarchy)
         {
             return;
         }
         string p = Engine.PathOf(go);
+        ui = ui || go.GetComponent<Canvas>() != null;
+        if (!ui && go.GetComponent<Renderer>() != null)
+        {
+            Engine.Log(p + " [drawn]: " + go.transform.position);
+        }
         var text = go.GetComponent<Text>();
         if (text != null)
         {
@@ -179,7 +189,7 @@ public class Runner
         }
         for (int i = 0; i < go.transform.childCount; i++)
         {
-            Show(go.transform.GetChild(i).gameObject);
+            Show(go.transform.GetChild(i).gameObject, ui);
         }
     }
 
