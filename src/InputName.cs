@@ -48,9 +48,9 @@ public class InputName : MonoBehaviour
             Debug.Log(_userData.UserName);
             gameObject.SetActive(false);
 
+            RankingApi.SaveDetaStore(_userData.UserName);
         }
 
-        RankingApi.SaveDetaStore(_userData.UserName);
         
     }
 

@@ -185,10 +185,8 @@ public class MoveSequencer : MonoBehaviour {
                 break;
 
             case SEQMODE.GOAHEAD://前進
-                // The per-frame step is seqModeTime × speed without deltaTime, so it grows during
-                // the step: with speed 1 it is 0 on the first frame and 0.5 per frame at half a
-                // second.
-                gameObject.transform.position += new Vector3(0f, 0f, -seqModeTime * seq.speed);
+                // speed is the distance per second toward -z.
+                gameObject.transform.position += new Vector3(0f, 0f, -seq.speed * Time.deltaTime);
                 break;
 
             case SEQMODE.SINGLE://テキトー関数処理

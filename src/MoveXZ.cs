@@ -107,7 +107,7 @@ public class MoveXZ : MonoBehaviour {
     void Update () {
         // The angle is converted to radians: 0 moves along +z and 90 along +x, and speed is the
         // distance per second.
-        this.gameObject.transform.position += new Vector3( Mathf.Sin((2.0f*Mathf.PI) * angle/360.0f), keepY, Mathf.Cos((2.0f*Mathf.PI) * angle/360.0f)) * speed * Time.deltaTime;
+        this.gameObject.transform.position += new Vector3( Mathf.Sin((2.0f*Mathf.PI) * angle/360.0f), 0.0f, Mathf.Cos((2.0f*Mathf.PI) * angle/360.0f)) * speed * Time.deltaTime;
         timeCount += Time.deltaTime;
         if(timeCount < 2.0f)
         {//２秒以内に画面から見えなくなる筈があるか？

@@ -276,7 +276,10 @@ public class Player : MonoBehaviour
         {
             passEnd = false;
             transform.localScale = Vector3.one;
-            meshBody.material.color = Color.white;
+            if (meshBody!=null)
+            {
+                meshBody.material.color = Color.white;
+            }
         }
         if (systemMan.IsAutoPilot()==false)
         {

@@ -31,6 +31,7 @@ public class SysButton : MonoBehaviour
             string st = systemMan.GetButtonStr(id);
             if (st.Length > 0)
             {
+                buttonText.text = st;
                 _changeStr = true;
             }
 

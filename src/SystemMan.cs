@@ -667,7 +667,7 @@ public class SystemMan : MonoBehaviour
 	{
 		if( autoPilotFlag && playerObj && playerScr )
 		{
-			Vector3 pos = Vector3.Lerp(V2toV3Pos(autoPilotStartPos), V2toV3Pos(autoPilotEndPos), Mathf.Clamp01(autoPilotTime/autoPilotTimeLimit));
+			Vector3 pos = Vector3.Lerp(V2toV3Pos(autoPilotStartPos), V2toV3Pos(autoPilotEndPos), Mathf.Clamp01(autoPilotTime/autoPilotMoveTimeLimit));
 			Vector2 pos2 = V3toV2Pos(pos);
 			playerObj.transform.position = pos;
 			playerScr.pos = playerScr.posTarget = pos2;

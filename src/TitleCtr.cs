@@ -1,6 +1,6 @@
 /*
- * Waits on the title screen for a click or tap, then enables the load canvas, asks it to load
- * GameCenter and plays a sound effect.
+ * Waits on the title screen for the first click or tap, then enables the load canvas, asks it to
+ * load GameCenter and plays a sound effect.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -27,6 +27,7 @@ public class TitleCtr : MonoBehaviour {
             _load.gameObject.SetActive(true);
             _load.LoadSceneEvent(SceneLoadManager.SceneName.GameCenter);
             _se.PlayOneShot(_seClip);
+            enabled = false;
         }
 	}
 }

@@ -2,7 +2,8 @@
  * Sets an orthographic camera's size from shared SystemMan values. Start records the base size and
  * sets every zoom factor to 1. Update follows changes to the base size, applies a direct size and
  * position while cameraDirectFlag is set, and otherwise eases from cameraZoom to cameraZoomReq
- * over cameraZoomTime when a new request appears. A non-orthographic camera is left unchanged.
+ * over cameraZoomTime (at once when it is 0) when a new request appears. A non-orthographic
+ * camera is left unchanged.
  */
 using UnityEngine;
 
@@ -48,7 +49,7 @@ public class Zoom : MonoBehaviour
 		if(ortho){
 			if(SystemMan.cameraSize != defSize){
 				defSize = SystemMan.cameraSize;
-				cam.orthographicSize = defSize;
+				cam.orthographicSize = defSize * now;
 			}
 			if (SystemMan.cameraDirectFlag) {
 				cam.orthographicSize = defSize * SystemMan.cameraDirectSize;
@@ -61,6 +62,12 @@ public class Zoom : MonoBehaviour
 					{
 						tim = SystemMan.cameraZoomTime;
 						cnt = 0;
+						// A zoom time of 0 switches at once.
+						if (tim == 0)
+						{
+							now = SystemMan.cameraZoomNow = SystemMan.cameraZoom = SystemMan.cameraZoomReq;
+							cam.orthographicSize = defSize * now;
+						}
 					}
 				}
 				else

@@ -268,7 +268,7 @@ public class JobTests
         // 英語では2回に1回、タイトルに戻るときにインタースティシャル
         p.Do("click TITLE", "wait 0.3");
         Assert.False(p.Logged("[AdMob] interstitial shown"));
-        Assert.Contains("MainCanvas/Title/START", p.Screen());
+        Assert.Contains("MainCanvas/Title/START/Text: \"TAP to START\"", p.Screen());
         p.Do("click START");
         Assert.True(p.Until(() => SystemMan.Instance.gameMan.mode == GameMan.MODE.RESULT, 60));
         p.Do("click TITLE", "wait 0.3");

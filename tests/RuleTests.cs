@@ -81,7 +81,7 @@ public class RuleTests : IDisposable
     }
 
     [Fact]
-    public void MyRankCountsRecordsAtOrAboveSavedBest()
+    public void MyRankIsOneMoreThanTheRecordsAboveSavedBest()
     {
         using var p = Me(new Play(), 0).Start("Battle");
         p.Seed("OnShotGameScore", "[{\"ID\":\"b\",\"Name\":\"Bob\",\"Score\":500},{\"ID\":\"me\",\"Name\":\"Alice\",\"Score\":300},{\"ID\":\"c\",\"Name\":\"Cy\",\"Score\":100}]");
@@ -92,6 +92,12 @@ public class RuleTests : IDisposable
         Assert.False(PlayerPrefs.HasKey("MyRank0"));
 
         EncryptedPlayerPrefs.SaveInt("OnShotGameScore", 300);
+        RankingApi.GetMyRank(5, GAMEMODE.ONSHOTSGAME);
+        p.Do("wait 0.1");
+        Assert.Equal(2, EncryptedPlayerPrefs.LoadInt("MyRank0"));
+
+        // 自分の記録がまだ古い（300）まま: 上は Bob だけで2位
+        EncryptedPlayerPrefs.SaveInt("OnShotGameScore", 400);
         RankingApi.GetMyRank(5, GAMEMODE.ONSHOTSGAME);
         p.Do("wait 0.1");
         Assert.Equal(2, EncryptedPlayerPrefs.LoadInt("MyRank0"));
@@ -246,6 +252,23 @@ public class RuleTests : IDisposable
         Assert.Equal(1f, SystemMan.LerpTurn(0.5f, 0), 4);
     }
 
+    [Fact]
+    public void ZoomOfZeroTimeSwitchesAtOnceAndKeepsItsFactorOnResize()
+    {
+        using var p = new Play();
+        p.ToGame(0).Do("wait 0.1");
+        float size = Camera.main.orthographicSize;
+        SystemMan.cameraZoomTime = 0;
+        SystemMan.cameraZoomReq = 2;
+        p.Do("wait 0.1");
+        SystemMan.cameraZoomTime = 1;
+        Assert.Equal(size * 2, Camera.main.orthographicSize, 3);
+
+        SystemMan.cameraSize = 10;
+        p.Do("wait 0.1");
+        Assert.Equal(20, Camera.main.orthographicSize, 3);
+    }
+
     //*******************************************
     // 弾幕、ウェーブ、敵の動き（Battle シーンに実行時に置く）
     //*******************************************
@@ -290,7 +313,7 @@ public class RuleTests : IDisposable
     }
 
     [Fact]
-    public void MoveSequencerStepsMoveSwingSpawnAndEnd()
+    public void MoversStepAtTheirSpeedSwingSpawnAndEnd()
     {
         using var p = new Play().Start("Battle");
         var hold = Mover(Vector3.zero, -1, new { seq = MoveSequencer.SEQMODE.MOVE, angle = 90, speed = 2, time = 1 }, new { seq = MoveSequencer.SEQMODE.HOLD, time = 0.5f });
@@ -299,11 +322,16 @@ public class RuleTests : IDisposable
         var spawn = Mover(Vector3.zero, 1.5f, new { seq = MoveSequencer.SEQMODE.SINGLE, note = 0, pos = new Vector3(1, 0, 0), time = 1 });
         Kit.Set(spawn.GetComponent<MoveSequencer>(), "noteObj", new[] { Prefab("N") });
         var suicide = Mover(Vector3.zero, -1, new { seq = MoveSequencer.SEQMODE.SUICIDE });
+        var ahead = Mover(Vector3.zero, -1, new { seq = MoveSequencer.SEQMODE.GOAHEAD, speed = 2, time = 10 });
+        // 床の上の移動は高さを保つ
+        var xz = Kit.Add<MoveXZ>("XZ", null);
+        xz.transform.position = new Vector3(0, 1, 0);
 
         p.Do("wait 0.5");
         Assert.True(suicide == null);
         Assert.Equal(1, spawn.transform.childCount);
         Assert.Equal(new Vector3(1, 0, 0), spawn.transform.GetChild(0).localPosition);
+        Near(-1, ahead.transform.position.z);
         p.Do("wait 0.52");
         Near(2, swing.transform.position.x);
         Near(18, swing.transform.position.z);
@@ -315,6 +343,8 @@ public class RuleTests : IDisposable
         Near(4, loop.transform.position.x);
         p.Do("wait 3");
         Near(2, hold.transform.position.x);
+        Near(1, xz.transform.position.y);
+        Near(-5.75f, xz.transform.position.z);
     }
 
     //*******************************************

@@ -339,7 +339,7 @@ namespace RankingAPI
                     NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject>(_userData.ONSHOTGAMESCORE);
                     query.OrderByDescending("ID"); //IDの降順
                     int myOneShotScore = EncryptedPlayerPrefs.LoadInt(_userData.ONSHOTGAMESCORE, 0);
-                    query.WhereGreaterThanOrEqualTo("Score", myOneShotScore); // 自分のスコア以上のスコアを返す
+                    query.WhereGreaterThan("Score", myOneShotScore); // 自分のスコアより上のスコアを返す
 
                     query.CountAsync((int count, NCMBException e) =>
                     {
@@ -367,7 +367,7 @@ namespace RankingAPI
                             }
                             else
                             {
-                                crrntRank = count;
+                                crrntRank = count + 1;
                                 Debug.Log("Scoreあり" + crrntRank);
                                 _userData.SetMyRank((int)rankinggamekind, crrntRank);
                                 PlayerPrefs.Save();
@@ -381,7 +381,7 @@ namespace RankingAPI
                     NCMBQuery<NCMBObject> query2 = new NCMBQuery<NCMBObject>(_userData.DOGEGAMESCORE);
                     query2.OrderByDescending("ID"); //IDの降順
                     float myDogeScore = EncryptedPlayerPrefs.LoadFloat(_userData.DOGEGAMESCORE, 0f);
-                    query2.WhereGreaterThanOrEqualTo("Time", myDogeScore); // 自分のタイム以上のタイムを返す
+                    query2.WhereGreaterThan("Time", myDogeScore); // 自分のタイムより上のタイムを返す
 
                     query2.CountAsync((int count, NCMBException e) =>
                     {
@@ -409,7 +409,7 @@ namespace RankingAPI
                             }
                             else
                             {
-                                crrntRank = count;
+                                crrntRank = count + 1;
                                 Debug.Log("Scoreあり" + crrntRank);
                                 _userData.SetMyRank((int)rankinggamekind, crrntRank);
                                 PlayerPrefs.Save();
@@ -423,7 +423,7 @@ namespace RankingAPI
                     NCMBQuery<NCMBObject> query3 = new NCMBQuery<NCMBObject>(_userData.HIGHSPEEDGAMESCORE);
                     query3.OrderByDescending("Distance"); //降順
                     float MyHiSpeedScore = EncryptedPlayerPrefs.LoadFloat(_userData.HIGHSPEEDGAMESCORE, 0f);
-                    query3.WhereGreaterThanOrEqualTo("Distance", MyHiSpeedScore); // 自分の距離以上の距離を返す
+                    query3.WhereGreaterThan("Distance", MyHiSpeedScore); // 自分の距離より上の距離を返す
 
                     query3.CountAsync((int count, NCMBException e) =>
                     {
@@ -451,7 +451,7 @@ namespace RankingAPI
                             }
                             else
                             {
-                                crrntRank = count;
+                                crrntRank = count + 1;
                                 Debug.Log("Scoreあり" + crrntRank);
                                 _userData.SetMyRank((int)rankinggamekind, crrntRank);
                                 PlayerPrefs.Save();

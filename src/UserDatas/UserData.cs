@@ -80,6 +80,8 @@ namespace UserDatas
             ID = EncryptedPlayerPrefs.LoadString(USERID, "id");
             //レビュー確認後のカウント
             CountForReview = EncryptedPlayerPrefs.LoadInt(COUNTFORREVIEW, 0);
+            //レビュー済みか
+            ReviewStatus = EncryptedPlayerPrefs.LoadInt(REVIEWSTATUS, 0) == 1;
             //スタートスピード
             PlayerSpeed = EncryptedPlayerPrefs.LoadFloat(PLAYERSPEED, 1f);
             //システム言語判定

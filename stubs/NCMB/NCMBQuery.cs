@@ -19,6 +19,7 @@ namespace NCMB
         private enum Op
         {
             Equal,
+            Greater,
             GreaterOrEqual
         }
 
@@ -50,6 +51,11 @@ namespace NCMB
         public NCMBQuery<T> WhereEqualTo(string key, object value)
         {
             return Where(key, Op.Equal, value);
+        }
+
+        public NCMBQuery<T> WhereGreaterThan(string key, object value)
+        {
+            return Where(key, Op.Greater, value);
         }
 
         public NCMBQuery<T> WhereGreaterThanOrEqualTo(string key, object value)
@@ -161,7 +167,7 @@ namespace NCMB
             {
                 return false;
             }
-            return order.Value >= 0;
+            return condition.Op == Op.Greater ? order.Value > 0 : order.Value >= 0;
         }
 
         private static string Describe(List<Condition> conditions, string order, int limit)
@@ -169,7 +175,7 @@ namespace NCMB
             var parts = new List<string>();
             foreach (Condition c in conditions)
             {
-                string op = c.Op == Op.Equal ? "=" : ">=";
+                string op = c.Op == Op.Equal ? "=" : c.Op == Op.Greater ? ">" : ">=";
                 string value = c.Value == null ? "null"
                     : c.Value is string ? "\"" + c.Value + "\""
                     : Convert.ToString(c.Value, CultureInfo.InvariantCulture);
