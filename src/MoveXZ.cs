@@ -38,8 +38,6 @@ public class MoveXZ : MonoBehaviour {
     [SerializeField]
     private float lifeTime = -1.0f;
 
-    private float keepY;//Y軸位置座標
-
     private bool setFlag = false;
 
   private float timeCount = 0;
@@ -97,7 +95,6 @@ public class MoveXZ : MonoBehaviour {
         {
             SetUp();
         }
-        keepY = this.gameObject.transform.position.y;
     timeCount = 0.0f;
   }
 

@@ -19,8 +19,7 @@ namespace NCMB
         private enum Op
         {
             Equal,
-            Greater,
-            GreaterOrEqual
+            Greater
         }
 
         private struct Condition
@@ -56,11 +55,6 @@ namespace NCMB
         public NCMBQuery<T> WhereGreaterThan(string key, object value)
         {
             return Where(key, Op.Greater, value);
-        }
-
-        public NCMBQuery<T> WhereGreaterThanOrEqualTo(string key, object value)
-        {
-            return Where(key, Op.GreaterOrEqual, value);
         }
 
         /// <summary>Sorts the results by this field, greatest first (replaces an earlier order).</summary>
@@ -167,7 +161,7 @@ namespace NCMB
             {
                 return false;
             }
-            return condition.Op == Op.Greater ? order.Value > 0 : order.Value >= 0;
+            return order.Value > 0;
         }
 
         private static string Describe(List<Condition> conditions, string order, int limit)
@@ -175,7 +169,7 @@ namespace NCMB
             var parts = new List<string>();
             foreach (Condition c in conditions)
             {
-                string op = c.Op == Op.Equal ? "=" : c.Op == Op.Greater ? ">" : ">=";
+                string op = c.Op == Op.Equal ? "=" : ">";
                 string value = c.Value == null ? "null"
                     : c.Value is string ? "\"" + c.Value + "\""
                     : Convert.ToString(c.Value, CultureInfo.InvariantCulture);
