@@ -6,7 +6,7 @@ public class CameraAdjust : MonoBehaviour
 	void Start()
 	{
 		Camera cam = gameObject.GetComponent<Camera>();
-		float aspect = (float)Screen.width / (float)Screen.height;
+		float aspect = (float)Screen.width / Screen.height;
 		float fit = 5.25f / aspect;
 		cam.orthographicSize = fit;
 

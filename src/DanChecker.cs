@@ -26,7 +26,7 @@ public class DanChecker : MonoBehaviour {
         {
             timeCount -= cycle;
 
-            GameObject gameObj = Instantiate( barrageObj, this.gameObject.transform ) as GameObject;
+            GameObject gameObj = Instantiate( barrageObj, this.gameObject.transform );
             if(gameObj)
             {
                 gameObj.transform.parent = this.gameObject.transform;

@@ -35,7 +35,7 @@ public class GameItemShop : MonoBehaviour
         //アイテム箱作成
         for (int i = 0; i <= UserData.GameItem.Count-1; i++)
         {
-            GameObject instance = Instantiate(_itemBox) as GameObject;
+            GameObject instance = Instantiate(_itemBox);
             instance.GetComponent<GameItemBox>().SetItemView(i, UserData.GameItem[i].SpriteNo,UserData.GameItem[i].ItemName,UserData.GameItem[i].Disp, UserData.GameItem[i].Price);
             instance.transform.SetParent(_createPoint.transform, false);
             _itemList.Add(instance);

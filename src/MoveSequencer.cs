@@ -336,7 +336,7 @@ public class MoveSequencer : MonoBehaviour {
      return;
    }
 
-   GameObject gameObj = Instantiate( noteObj[noteIndex] ) as GameObject;
+   GameObject gameObj = Instantiate( noteObj[noteIndex] );
    if(gameObj)
    {
      // free leaves the spawn unparented. absolute puts it at seq.pos in world space; otherwise

@@ -44,7 +44,7 @@ public class SpriteAnime : MonoBehaviour
             return;
         }
 
-        int index = (int)((float)spr.Length * countTime / totalTime);
+        int index = (int)(spr.Length * countTime / totalTime);
         index %= spr.Length;
         render.sprite = spr[index];
 

@@ -42,7 +42,7 @@ public class SpriteAnimeSequencer : MonoBehaviour
 
         if (render)
         {
-            render.sprite = spr[Mathf.Clamp(pat[(int)Mathf.Clamp((timeCount / lifeTime) * (float)patLen, 0, patLen - 1)], 0, sprLen - 1)];
+            render.sprite = spr[Mathf.Clamp(pat[(int)Mathf.Clamp((timeCount / lifeTime) * patLen, 0, patLen - 1)], 0, sprLen - 1)];
         }
     }
 }

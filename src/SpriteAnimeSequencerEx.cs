@@ -49,9 +49,9 @@ public class SpriteAnimeSequencerEx : MonoBehaviour
 
         if (render)
         {
-            render.sprite = spr[Mathf.Clamp(param[(int)Mathf.Clamp((timeCount / lifeTime) * (float)patLen, 0, patLen - 1)].pat, 0, sprLen - 1)];
+            render.sprite = spr[Mathf.Clamp(param[(int)Mathf.Clamp((timeCount / lifeTime) * patLen, 0, patLen - 1)].pat, 0, sprLen - 1)];
         }
 
-        gameObject.transform.localScale = param[(int)Mathf.Clamp((timeCount / lifeTime) * (float)patLen, 0, patLen - 1)].scale;
+        gameObject.transform.localScale = param[(int)Mathf.Clamp((timeCount / lifeTime) * patLen, 0, patLen - 1)].scale;
     }
 }

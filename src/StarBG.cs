@@ -137,7 +137,7 @@ public class StarBG : MonoBehaviour
             for (int dx = 0; dx < matWidth; dx++)
             {
                 index = dy * matWidth + dx;
-                obj[index] = Instantiate(parts[(int)(Random.Range(0, parts.Length))]);
+                obj[index] = Instantiate(parts[Random.Range(0, parts.Length)]);
                 if (obj[index])
                 {
                     obj[index].transform.parent = gameObject.transform;

@@ -188,7 +188,7 @@ public class WaveGene : MonoBehaviour
 		{
 			return;
 		}
-		GameObject noteObj = Instantiate(noteStyle[index].noteObj) as GameObject;
+		GameObject noteObj = Instantiate(noteStyle[index].noteObj);
 		if (noteObj)
 		{
 			noteObj.transform.parent = gameObject.transform.parent.transform;
@@ -217,7 +217,7 @@ public class WaveGene : MonoBehaviour
 		{
 			return;
 		}
-		GameObject noteObj = Instantiate(noteStyle[index].noteObj) as GameObject;
+		GameObject noteObj = Instantiate(noteStyle[index].noteObj);
 		if (noteObj)
 		{
 			noteObj.transform.parent = gameObject.transform.parent.transform;

@@ -169,7 +169,7 @@ public class WaveMan : MonoBehaviour
 		{
 			return;
 		}
-		GameObject noteObj = Instantiate(pfbObj) as GameObject;
+		GameObject noteObj = Instantiate(pfbObj);
 		if (noteObj)
 		{
 			noteObj.transform.parent = gameObject.transform.parent.transform;
