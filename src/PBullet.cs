@@ -81,8 +81,7 @@ public class PBullet : MonoBehaviour {
     TouchObj touchObj = t.gameObject.GetComponent<TouchObj>();
     if(touchObj)
     {
-      TouchObj.HITKIND kind = touchObj.kind;
-      switch (kind) {
+      switch (touchObj.kind) {
       default:
         break;
       case TouchObj.HITKIND.ENVIRON:

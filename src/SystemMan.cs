@@ -903,8 +903,7 @@ public class SystemMan : MonoBehaviour
 
 	public  bool IsTap()
 	{
-		bool	b = true;
-		return !isTouch && isTouchOld == b;
+		return !isTouch && isTouchOld;
 	}
 	public  bool IsTouch()
 	{
