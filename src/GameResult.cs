@@ -78,7 +78,7 @@ public class GameResult : MonoBehaviour
         {
 
             // スコアからコインを取得する
-            if (SystemMan.gameID == 0)
+            if (SystemMan.gameID == (int)GAMEMODE.ONSHOTSGAME)
             {
                 _score.text = SystemMan.scoreCount.ToString();
                 _coin.text = (Mathf.RoundToInt(SystemMan.scoreCount * _scoreCoinPre)).ToString();
@@ -120,7 +120,7 @@ public class GameResult : MonoBehaviour
         int getCoin;
 
         //リザルトの計算
-        if (SystemMan.gameID == 0)
+        if (SystemMan.gameID == (int)GAMEMODE.ONSHOTSGAME)
         {
             Debug.Log("Score");
             getCoin = Mathf.RoundToInt(SystemMan.scoreCount * _scoreCoinPre);
@@ -178,14 +178,14 @@ public class GameResult : MonoBehaviour
         switch (SystemMan.gameID)
         {
 
-            case 0:
+            case (int)GAMEMODE.ONSHOTSGAME:
                 RankingApi.GetOneShotScoreRanking();                // リストクリアは内部でやってるようだ
                 break;
-            case 1:
+            case (int)GAMEMODE.DOGEGAME:
 
                 RankingApi.GetDogeScoreRanking();
                 break;
-            case 2:
+            case (int)GAMEMODE.HIGHSPEEDGAME:
                 RankingApi.GetHighSpeedScoreRanking();
                 break;
         }

@@ -45,13 +45,13 @@ public class Status : MonoBehaviour
 
         if (_hp <= 0)
         {
-            systemMan.GenerateExplosion(1, transform.position);
+            systemMan.GenerateExplosion((int)Enums.EXPLOSION.ENEMY, transform.position);
             SystemMan.scoreCount += myScore;
             if (target)
             {
                 systemMan.KillTarget();
             }
-            systemMan.SeExplotion(1);
+            systemMan.SeExplotion((int)Enums.EXPLOSION.ENEMY);
 
             Destroy(gameObject);
             return;

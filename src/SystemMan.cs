@@ -688,8 +688,8 @@ public class SystemMan : MonoBehaviour
 		if(playerPassTime > 0.0f) return;
 		if( playerObj )
 		{
-			GenerateExplosion(0, playerPos);
-			SeExplotion(0);
+			GenerateExplosion((int)Enums.EXPLOSION.PLAYER, playerPos);
+			SeExplotion((int)Enums.EXPLOSION.PLAYER);
 			GameObject.Destroy(playerObj);
 			playerObj  = null;
 			playerScr  = null;
